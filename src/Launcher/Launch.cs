@@ -166,8 +166,8 @@ namespace PeldaRel.Launcher
             // Open the InprocServer32 subkey.
             RegistryKey inprocServer32 = classKey.OpenSubKey("InprocServer32", true);
 
-            // Delete the CodeBase subkey.
-            classKey.DeleteSubKey(VALUE_NAME, false);
+            // Delete the CodeBase value from it.
+            inprocServer32.DeleteValue(VALUE_NAME, false);
 
             // Close the key.
             classKey.Close();
