@@ -103,17 +103,17 @@ namespace PeldaRel.Launcher
 
                 // The writer is disposed when this block exits, so the file is flushed and closed
                 // even if showing the message box fails.
-                using (StreamWriter writer = new StreamWriter(sd.FileName))
+                try
                 {
-                    try
+                    using (StreamWriter writer = new StreamWriter(sd.FileName))
                     {
                         writer.Write(Buffer.ToString());
                         MessageBox.Show("File " + sd.FileName + " has been successfully saved!", "File Has Been Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show("An error has occured.  \r\nMessage:  " + ex.Message);
-                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("An error has occured.  \r\nMessage:  " + ex.Message);
                 }
             }
         }
@@ -168,6 +168,7 @@ namespace PeldaRel.Launcher
 
             // Delete the CodeBase value from it.
             inprocServer32.DeleteValue(VALUE_NAME, false);
+            inprocServer32.Close();
 
             // Close the key.
             classKey.Close();
