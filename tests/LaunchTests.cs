@@ -22,12 +22,14 @@ namespace PeldaRel.Tests
 
         /// <summary>
         /// An xdotool step: waits up to a minute for the window whose title fits the pattern, then
-        /// focuses it and sends it the keys a second later, as a new Mono window drops them at first.
+        /// focuses it and types the keys a second later, as a new Mono window drops them at first.
+        /// The keys go to the focus from a second xdotool: sent to the window itself, a key whose
+        /// press closes it loses its release, and Mono repeats it into the next message box.
         /// KILL, since xdotool started from the test host does not heed TERM.
         /// </summary>
         private static string Step(string title, string keys)
         {
-            return "timeout -s KILL 60 xdotool search --sync --onlyvisible --name '" + title + "' windowfocus --sync sleep 1 " + keys;
+            return "timeout -s KILL 60 xdotool search --sync --onlyvisible --name '" + title + "' windowfocus --sync sleep 1 && xdotool " + keys;
         }
 
         /// <summary>
