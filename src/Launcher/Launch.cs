@@ -97,17 +97,13 @@ namespace PeldaRel.Launcher
             // existing file by this point.
             if (sd.ShowDialog() == DialogResult.OK)
             {
-                string FilePath;
-                StringBuilder Buffer = new StringBuilder(_strXMLCode);
-                FilePath = System.IO.Path.GetDirectoryName(sd.FileName);
-
                 // The writer is disposed when this block exits, so the file is flushed and closed
                 // even if showing the message box fails.
                 try
                 {
                     using (StreamWriter writer = new StreamWriter(sd.FileName))
                     {
-                        writer.Write(Buffer.ToString());
+                        writer.Write(_strXMLCode);
                         MessageBox.Show("File " + sd.FileName + " has been successfully saved!", "File Has Been Saved", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
